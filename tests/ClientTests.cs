@@ -100,16 +100,18 @@ public class ClientTests : IDisposable
 	}
 
 	[Fact]
-	public void RefusedConnectionDisconnects()
+	public void RefusedConnectionAndFailedSendDisconnect()
 	{
 		server.Stop();
 		ClientProtocol client = new ClientProtocol("127.0.0.1", server.Port);
 		string seen = "";
 		client.OnConnect += a => seen += "connected ";
-		client.OnDisconnect += a => seen += "disconnected";
+		client.OnDisconnect += a => seen += "disconnected ";
 		client.Connect("ann", "secret");
 		Wait(() => seen != "");
-		Assert.Equal("disconnected", seen);
+		Assert.Equal("disconnected ", seen);
+		client.RequestLectureList();
+		Wait(() => seen == "disconnected disconnected ");
 	}
 
 	[Fact]
