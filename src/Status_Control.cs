@@ -204,6 +204,7 @@ namespace Client
 			// A new ClientProtocol is made on every call, and handlers are hooked before
 			// connecting so no early event is missed.
 			client = new ClientProtocol(this.ServerAddress, this.ServerPort);
+			clientWin = null; // bound to the old client, so the next pick makes a new window
 			client.OnConnect += new ProtocolConnect(ServiceConnect);
 			client.OnRecieve += new ProtocolRecieve(ServiceRecieve);
 			client.OnPasswordReply += new PasswordReplyEvent(ServicePasswordReply);
@@ -280,6 +281,7 @@ namespace Client
 				clientWin.Text = sld.SelectedLecture;
 				clientWin.Show();
 			}
+			sld.Dispose();
 			sld = null; // The window's closed, so there's no open window
 		}
 	}
